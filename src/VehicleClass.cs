@@ -1,0 +1,8 @@
+public enum VehicleClass
+{
+    None,
+    Small,
+    Medium,
+    Big,
+    Fighter
+}
