@@ -2,7 +2,6 @@ using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scri
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Sounds;
 using Scripts.HelpTools;
 using UnityEngine;
-using UnityEngine.Assertions;
 using GraphicsLevel = EffectQualitySettings.GraphicQualities;
 
 namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.AnimationEvents

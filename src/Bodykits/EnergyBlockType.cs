@@ -1,0 +1,9 @@
+namespace Bodykits
+{
+    public enum EnergyBlockType
+    {
+        None,
+        BigBlue,
+        SmallBlue
+    }
+}
