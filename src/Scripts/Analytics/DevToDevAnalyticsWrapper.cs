@@ -1,5 +1,4 @@
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.HelpTools;
-using Common;
 using DevToDev;
 using Http;
 using System;

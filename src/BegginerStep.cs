@@ -1,0 +1,12 @@
+/// <summary>
+/// The steps of a new player's first session that analytics reports.
+/// </summary>
+public enum BegginerStep
+{
+    Move,
+    Rotation,
+    Bonus,
+    Shoot,
+    EnemyKill,
+    PatternBuy
+}
