@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 [ExecuteInEditMode]
 public class ScanTest : MonoBehaviour
