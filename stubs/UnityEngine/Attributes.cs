@@ -3,7 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>A private field the inspector shows and Instantiate copies.</summary>
     public sealed class SerializeField : Attribute
     {
     }
@@ -12,44 +11,35 @@ namespace UnityEngine
     {
     }
 
-    public sealed class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header)
-        {
-        }
-    }
-
-    public sealed class SpaceAttribute : Attribute
-    {
-        public SpaceAttribute(float height)
-        {
-        }
-    }
-
-    public sealed class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip)
-        {
-        }
-    }
-
-    public sealed class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
     public sealed class ExecuteInEditMode : Attribute
     {
     }
 
-    /// <summary>The inspector's menu item: the host calls it with SendMessage.</summary>
-    public sealed class ContextMenu : Attribute
+    public sealed class HeaderAttribute(string header) : Attribute
     {
-        public ContextMenu(string itemName)
-        {
-        }
+        public readonly string header = header;
+    }
+
+    public sealed class SpaceAttribute(float height) : Attribute
+    {
+        public readonly float height = height;
+    }
+
+    public sealed class TooltipAttribute(string tooltip) : Attribute
+    {
+        public readonly string tooltip = tooltip;
+    }
+
+    public sealed class RangeAttribute(float min, float max) : Attribute
+    {
+        public readonly float min = min;
+        public readonly float max = max;
+    }
+
+    // An inspector menu item; the host calls the method with SendMessage.
+    public sealed class ContextMenu(string itemName) : Attribute
+    {
+        public readonly string menuItem = itemName;
     }
 
     public sealed class CreateAssetMenuAttribute : Attribute

@@ -5,69 +5,57 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// A part of a game object.
-    /// </summary>
     public class Component : Object
     {
         internal GameObject _gameObject;
         internal bool _awoken;
         internal bool _started;
 
-        public GameObject gameObject { get { return _gameObject; } }
-        public Transform transform { get { return _gameObject.transform; } }
-        public string tag { get { return _gameObject.tag; } }
+        public GameObject gameObject => _gameObject;
+        public Transform transform => _gameObject.transform;
 
-        public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
-        public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public T GetComponentInParent<T>(bool includeInactive = false) { return _gameObject.GetComponentInParent<T>(includeInactive); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
+        public T GetComponent<T>() => _gameObject.GetComponent<T>();
+        public T GetComponentInParent<T>(bool includeInactive = false) => _gameObject.GetComponentInParent<T>(includeInactive);
+        public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
 
-        /// <summary>Called by the loop on every live component once per fixed step, after FixedUpdate.</summary>
+        // The loop calls these on every live component: once per fixed step after FixedUpdate, and
+        // once per frame after the coroutines.
         internal virtual void FixedStepByEngine(float dt)
         {
         }
 
-        /// <summary>Called by the loop on every live component once per frame, after the coroutines.</summary>
         internal virtual void FrameStepByEngine(float dt)
         {
         }
     }
 
-    /// <summary>
-    /// A component that can be switched off; it gets OnEnable and OnDisable.
-    /// </summary>
     public class Behaviour : Component
     {
         internal bool _enabled = true;
 
         public bool enabled
         {
-            get { return _enabled; }
+            get => _enabled;
             set
             {
-                if (_enabled != value)
+                bool changed = _enabled != value;
+                _enabled = value;
+                if (changed && _awoken && gameObject._live)
                 {
-                    _enabled = value;
-                    if (_awoken && gameObject._live && this is MonoBehaviour)
-                    {
-                        EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
-                    }
+                    EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
                 }
             }
         }
     }
 
-    /// <summary>
-    /// A script; the loop finds its messages by name, private or inherited.
-    /// </summary>
+    // A script: the loop finds its messages by name, private or inherited.
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
-        /// <summary>Runs the routine at once up to its first yield, then on with the loop.</summary>
+        // Runs the routine at once up to its first yield, then on with the loop.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var coroutine = new Coroutine(routine);
@@ -88,19 +76,11 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            var instance = (T)Activator.CreateInstance(typeof(T), true);
-            EngineHost.Call(instance, "Awake");
-            EngineHost.Call(instance, "OnEnable");
-            return instance;
-        }
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
     }
 
-    /// <summary>
-    /// A running routine; what it yields says when it goes on: null the next frame, WaitForSeconds
-    /// after that time, another IEnumerator when that one has run to its end.
-    /// </summary>
+    // A running routine; it goes on after null the next frame, after WaitForSeconds that time
+    // later, after another IEnumerator when that one has ended.
     public sealed class Coroutine
     {
         private readonly Stack<IEnumerator> _routines = new Stack<IEnumerator>();
@@ -112,7 +92,7 @@ namespace UnityEngine
             _routines.Push(routine);
         }
 
-        internal bool Done { get { return _routines.Count == 0; } }
+        internal bool Done => _routines.Count == 0;
 
         internal void Resume()
         {

@@ -4,16 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// An object of the scene: a transform, components and child objects.
-    /// </summary>
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
         internal bool _activeSelf = true;
-        // A prefab root: it and what is under it are outside the scene, never active, and get no messages.
+        // A prefab root: it and what is below it are outside the scene, never active.
         internal bool _prefab;
-        // Set while it is destroyed, so its components get OnDisable.
         internal bool _dying;
         // Active in the scene, as its components were last told.
         internal bool _live;
@@ -33,20 +29,13 @@ namespace UnityEngine
             EngineHost._objects.Add(this);
         }
 
-        public Transform transform { get { return _transform; } }
-
+        public Transform transform => _transform;
         public int layer { get; set; }
-
         public string tag { get; set; } = "Untagged";
+        public bool activeSelf => _activeSelf;
+        public bool activeInHierarchy => _activeSelf && !_dying && (_transform.parent == null ? !_prefab : _transform.parent.gameObject.activeInHierarchy);
 
-        public bool activeSelf { get { return _activeSelf; } }
-
-        public bool activeInHierarchy
-        {
-            get { return _activeSelf && !_dying && (_transform.parent == null ? !_prefab : _transform.parent.gameObject.activeInHierarchy); }
-        }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
+        public bool CompareTag(string tag) => this.tag == tag;
 
         public void SetActive(bool value)
         {
@@ -54,7 +43,7 @@ namespace UnityEngine
             Refresh();
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type componentType)
         {
@@ -68,21 +57,14 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-        public Component GetComponent(Type type) { return _components.Find(type.IsInstanceOfType); }
+        public Component GetComponent(Type type) => _components.Find(type.IsInstanceOfType);
 
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
-            for (var t = _transform; t != null; t = t.parent)
-            {
-                var found = includeInactive || t.gameObject.activeInHierarchy ? t.GetComponent(typeof(T)) : null;
-                if (found != null)
-                {
-                    return (T)(object)found;
-                }
-            }
-            return default;
+            var found = includeInactive || activeInHierarchy ? GetComponent<T>() : default;
+            return found != null || _transform.parent == null ? found : _transform.parent.gameObject.GetComponentInParent<T>(includeInactive);
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -94,32 +76,20 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
-            Collect(found, includeInactive);
+            if (includeInactive || activeInHierarchy)
+            {
+                found.AddRange(_components.FindAll(c => c is T).ConvertAll(c => (T)(object)c));
+                foreach (Transform child in _transform)
+                {
+                    found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+                }
+            }
             return found.ToArray();
         }
 
-        private void Collect<T>(List<T> found, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy)
-            {
-                return;
-            }
-            foreach (var component in _components)
-            {
-                if (component is T match)
-                {
-                    found.Add(match);
-                }
-            }
-            foreach (Transform child in _transform)
-            {
-                child.gameObject.Collect(found, includeInactive);
-            }
-        }
+        public void SendMessage(string methodName) => SendMessage(methodName, null);
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-        /// <summary>Calls the method of that name, private or inherited, on every script of this object.</summary>
+        // Calls the method of that name, private or inherited, on every script here.
         public void SendMessage(string methodName, object value)
         {
             bool received = false;
@@ -133,16 +103,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Tells the components of this object and those below when they enter or leave the scene.</summary>
+        // Tells the components here and below when they enter or leave the scene.
         internal void Refresh()
         {
-            bool live = activeInHierarchy;
-            if (live != _live)
+            if (activeInHierarchy != _live)
             {
-                _live = live;
+                _live = !_live;
                 foreach (var component in _components.ToArray())
                 {
-                    if (live)
+                    if (_live)
                     {
                         EngineHost.Wake(component);
                     }

@@ -3,23 +3,17 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// The loop's clock: EngineHost.Frame advances it by EngineHost.FrameTime.
-    /// </summary>
+    // The loop's clock: EngineHost.Frame advances it by EngineHost.FrameTime.
     public static class Time
     {
         internal static double _time;
         internal static int _frameCount;
         internal static bool _inFixedStep;
 
-        public static float time { get { return (float)_time; } }
-
-        /// <summary>Inside FixedUpdate this is the fixed step, as in the engine.</summary>
-        public static float deltaTime { get { return _inFixedStep ? fixedDeltaTime : EngineHost.FrameTime; } }
-
-        public static float fixedDeltaTime { get { return 0.02f; } }
-
-        public static int frameCount { get { return _frameCount; } }
+        public static float time => (float)_time;
+        public static float deltaTime => _inFixedStep ? fixedDeltaTime : EngineHost.FrameTime;
+        public static float fixedDeltaTime => 0.02f;
+        public static int frameCount => _frameCount;
     }
 
     public enum LogType
@@ -29,19 +23,12 @@ namespace UnityEngine
         Log = 3
     }
 
-    /// <summary>
-    /// Logs go to EngineHost.Logs.
-    /// </summary>
+    // Logs go to EngineHost.Logs.
     public static class Debug
     {
-        public static void Log(object message) { Add(LogType.Log, message); }
-        public static void LogWarning(object message) { Add(LogType.Warning, message); }
-        public static void LogError(object message) { Add(LogType.Error, message); }
-
-        private static void Add(LogType type, object message)
-        {
-            EngineHost.Logs.Add((type, message?.ToString() ?? "Null"));
-        }
+        public static void Log(object message) => EngineHost.Logs.Add((LogType.Log, message?.ToString() ?? "Null"));
+        public static void LogWarning(object message) => EngineHost.Logs.Add((LogType.Warning, message?.ToString() ?? "Null"));
+        public static void LogError(object message) => EngineHost.Logs.Add((LogType.Error, message?.ToString() ?? "Null"));
     }
 
     public enum RuntimePlatform
@@ -51,19 +38,13 @@ namespace UnityEngine
         LinuxPlayer = 13
     }
 
-    /// <summary>
-    /// A built player that is running.
-    /// </summary>
     public static class Application
     {
-        public static bool isPlaying { get { return true; } }
+        public static bool isPlaying => true;
 
-        /// <summary>The version the build settings give; the stand-in has one build.</summary>
-        public static string version { get { return "1.0"; } }
+        // The build's version; the stand-in is one build.
+        public static string version => "1.0";
 
-        public static RuntimePlatform platform
-        {
-            get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
-        }
+        public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
     }
 }

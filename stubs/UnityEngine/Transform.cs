@@ -10,14 +10,9 @@ namespace UnityEngine
         Self
     }
 
-    /// <summary>
-    /// Place, turn and size of an object relative to its parent; world values go through the parents.
-    /// </summary>
+    // Place, turn and size relative to the parent; world values go through the parents.
     public class Transform : Component, IEnumerable
     {
-        internal Vector3 _localPosition;
-        internal Quaternion _localRotation = Quaternion.identity;
-        internal Vector3 _localScale = Vector3.one;
         private Transform _parent;
         private readonly List<Transform> _children = new List<Transform>();
 
@@ -25,15 +20,17 @@ namespace UnityEngine
         {
         }
 
-        public Transform parent { get { return _parent; } }
-        public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return _children.Count; } }
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
+        public Transform parent => _parent;
+        public Transform root => _parent == null ? this : _parent.root;
+        public int childCount => _children.Count;
 
-        public Transform GetChild(int index) { return _children[index]; }
+        public Transform GetChild(int index) => _children[index];
+        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
-        public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
-
-        /// <summary>Each part of the path names a direct child of the one before.</summary>
+        // Each part of the path names a child of the one before.
         public Transform Find(string n)
         {
             Transform found = this;
@@ -44,7 +41,7 @@ namespace UnityEngine
             return found;
         }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -66,61 +63,50 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
-        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
-        public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
-
         public Vector3 position
         {
-            get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
-            set { _localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
+            get => _parent == null ? localPosition : _parent.TransformPoint(localPosition);
+            set => localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
-            set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+            get => _parent == null ? localRotation : _parent.rotation * localRotation;
+            set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            point = _localPosition + _localRotation * Vector3.Scale(_localScale, point);
+            point = localPosition + localRotation * Vector3.Scale(localScale, point);
             return _parent == null ? point : _parent.TransformPoint(point);
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
-            if (_parent != null)
-            {
-                point = _parent.InverseTransformPoint(point);
-            }
-            point = Quaternion.Inverse(_localRotation) * (point - _localPosition);
-            return new Vector3(point.x / _localScale.x, point.y / _localScale.y, point.z / _localScale.z);
+            point = Quaternion.Inverse(localRotation) * ((_parent == null ? point : _parent.InverseTransformPoint(point)) - localPosition);
+            return new Vector3(point.x / localScale.x, point.y / localScale.y, point.z / localScale.z);
         }
 
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) { Turn(Quaternion.Euler(eulers), relativeTo); }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) { Turn(Quaternion.AngleAxis(angle, axis), relativeTo); }
+        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => Turn(Quaternion.Euler(eulers), relativeTo);
+        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) => Turn(Quaternion.AngleAxis(angle, axis), relativeTo);
 
         private void Turn(Quaternion turn, Space relativeTo)
         {
             if (relativeTo == Space.Self)
             {
-                _localRotation = _localRotation * turn;
+                localRotation *= turn;
             }
             else
             {
