@@ -11,5 +11,6 @@ public static class Program
         EffectsScene.Build();
         EngineHost.RunSeconds(3f);
         EffectsScene.Report();
+        AnalyticsScene.Run();
     }
 }
