@@ -10,5 +10,11 @@ namespace UnityEngine
         {
             return min + (float)_random.NextDouble() * (max - min);
         }
+
+        // Int range: min inclusive, max exclusive.
+        public static int Range(int min, int max)
+        {
+            return max <= min ? min : _random.Next(min, max);
+        }
     }
 }
