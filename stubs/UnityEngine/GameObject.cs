@@ -109,17 +109,7 @@ namespace UnityEngine
             if (activeInHierarchy != _live)
             {
                 _live = !_live;
-                foreach (var component in _components.ToArray())
-                {
-                    if (_live)
-                    {
-                        EngineHost.Wake(component);
-                    }
-                    else
-                    {
-                        EngineHost.Sleep(component);
-                    }
-                }
+                Array.ForEach(_components.ToArray(), _live ? EngineHost.Wake : EngineHost.Sleep);
             }
             foreach (Transform child in _transform)
             {
