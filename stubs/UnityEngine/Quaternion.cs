@@ -72,9 +72,10 @@ namespace UnityEngine
             }
         }
 
+        // Rounded to 1e-4 degrees so that float noise does not show: Euler(0, 45, 0) reads back 45.
         private static float To360(float angle)
         {
-            angle %= 360f;
+            angle = (float)Math.Round(angle % 360f, 4);
             if (angle < 0f)
             {
                 angle += 360f;
