@@ -54,7 +54,7 @@ namespace UnityEngine
         }
 
         // Where a sphere of the given radius moving along the unit direction first touches this
-        // collider, as a distance along the direction; false when it misses.
+        // collider, as a distance along the direction; false when it misses or starts inside.
         internal abstract bool Cast(Vector3 origin, Vector3 direction, float radius, out float distance, out Vector3 point);
 
         protected Vector3 WorldAxis(Vector3 center, Vector3 localAxis)
@@ -73,7 +73,7 @@ namespace UnityEngine
             // Slab test against the box grown by the radius, in its own (rotated, scaled) axes.
             Vector3 c = transform.TransformPoint(center);
             Vector3[] axes = { WorldAxis(center, new Vector3(size.x / 2f, 0f, 0f)), WorldAxis(center, new Vector3(0f, size.y / 2f, 0f)), WorldAxis(center, new Vector3(0f, 0f, size.z / 2f)) };
-            float tMin = 0f;
+            float tMin = float.MinValue;
             float tMax = float.MaxValue;
             distance = 0f;
             point = c;
@@ -100,6 +100,10 @@ namespace UnityEngine
                 {
                     return false;
                 }
+            }
+            if (tMin < 0f)
+            {
+                return false;
             }
             distance = tMin;
             // The point of the box nearest the sphere's centre at the touch.
@@ -134,11 +138,11 @@ namespace UnityEngine
             distance = 0f;
             point = c;
             float disc = b * b - e;
-            if (e > 0f && b > 0f || disc < 0f)
+            if (e <= 0f || b > 0f || disc < 0f)
             {
                 return false;
             }
-            distance = Mathf.Max(0f, -b - Mathf.Sqrt(disc));
+            distance = -b - Mathf.Sqrt(disc);
             point = c + (origin + direction * distance - c).normalized * r;
             return true;
         }
