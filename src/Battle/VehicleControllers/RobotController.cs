@@ -11,7 +11,6 @@ using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scri
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.WWR_move.Interfaces;
 using Battle.VehicleControllers.VehiclesComponents;
 using Common.Utils.SmartFloat;
-using Rewired;
 using ShaderAnimation;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -764,6 +763,11 @@ namespace Battle.VehicleControllers
         }
         #endregion
 
+        private void OnCollisionEnter(Collision collision)
+        {
+            PlayCollisionSound(collision);
+        }
+
         /// <summary>
         /// Проигрывает звук удара при соударении с танком или другой группой объектов
         /// </summary>
@@ -910,6 +914,7 @@ namespace Battle.VehicleControllers
             {
                 boundCollider.enabled = false;
             }
+            PlayPreDeathSound();
         }
 
         protected override void ApplyAvailability()
@@ -925,6 +930,11 @@ namespace Battle.VehicleControllers
             ShaderAnimationExtension.PlayEffect(_shaderEffectPlayers);
         }
         
+        protected override void CallDeathEvent(int attackerId, GunShellInfo.ShellType shellType)
+        {
+            StartCoroutine(CallDeathEventWithDelay(attackerId, shellType, DEAFAULT_DEATH_ANIMATION_TIME));
+        }
+
         private IEnumerator CallDeathEventWithDelay(int attackerId, GunShellInfo.ShellType shellType, float delayTime)
         {
             yield return new WaitForSeconds(delayTime);

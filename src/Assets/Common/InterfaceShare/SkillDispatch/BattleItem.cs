@@ -1,0 +1,9 @@
+namespace Assets.Common.InterfaceShare.SkillDispatch
+{
+    /// <summary>
+    /// Something a vehicle uses in battle.
+    /// </summary>
+    public class BattleItem
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Battle.VehicleControllers
+{
+    public static class GunShellInfo
+    {
+        public enum ShellType
+        {
+            Usual
+        }
+    }
+}

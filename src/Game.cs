@@ -1,0 +1,8 @@
+/// <summary>
+/// The games that share these scripts.
+/// </summary>
+public enum Game
+{
+    IronTanks,
+    Robots
+}
