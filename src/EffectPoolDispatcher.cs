@@ -32,12 +32,13 @@ public static class EffectPoolDispatcher
 
         effect.SetActive(true);
         effect.transform.SetParent(setParent ? parent : null, worldPositionStays);
-        effect.transform.SetPositionAndRotation(position, rotation);
+        effect.transform.position = position;
+        effect.transform.rotation = rotation;
 
         var particles = effect.GetComponent<ParticleSystem>();
         if (particles != null)
         {
-            particles.Play(true);
+            particles.Play();
         }
 
         return effect;
@@ -46,6 +47,6 @@ public static class EffectPoolDispatcher
     private static bool IsFinished(GameObject instance)
     {
         var particles = instance.GetComponent<ParticleSystem>();
-        return !instance.activeSelf || (particles != null && !particles.IsAlive(true));
+        return !instance.activeSelf || (particles != null && !particles.isPlaying);
     }
 }

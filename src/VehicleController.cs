@@ -308,7 +308,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
             return;
         }
 
-        Armor = Mathf.Max(0, Armor - (int)e[1]);
+        Armor = Math.Max(0, Armor - (int)e[1]);
         Dispatcher.Send(EventId.TankHealthChanged, new EventInfo_II(data.playerId, Armor), Dispatcher.EventTargetType.ToAll);
         if (Armor == 0)
         {

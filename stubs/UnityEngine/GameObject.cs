@@ -61,6 +61,8 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => _components.Find(type.IsInstanceOfType);
 
+        public T[] GetComponents<T>() => _components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
+
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
             var found = includeInactive || activeInHierarchy ? GetComponent<T>() : default;

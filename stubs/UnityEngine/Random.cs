@@ -10,5 +10,11 @@ namespace UnityEngine
         {
             return min + (float)_random.NextDouble() * (max - min);
         }
+
+        // Int range: max exclusive.
+        public static int Range(int min, int max)
+        {
+            return _random.Next(min, max);
+        }
     }
 }

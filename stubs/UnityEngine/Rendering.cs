@@ -160,6 +160,17 @@ namespace UnityEngine
     {
     }
 
+    public class Mesh : Object
+    {
+        // Local-space bounds; the host sets them as the mesh's vertices would.
+        public Bounds bounds { get; set; }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh { get; set; }
+    }
+
     [Flags]
     public enum DepthTextureMode
     {
