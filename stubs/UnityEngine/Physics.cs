@@ -193,6 +193,13 @@ namespace UnityEngine
 
     public static class Physics
     {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
+        {
+            return Cast(start, end - start, 0f, out hitInfo, (end - start).magnitude, DefaultRaycastLayers);
+        }
+
         public static bool Raycast(Ray ray, float maxDistance, int layerMask)
         {
             return Cast(ray.origin, ray.direction, 0f, out RaycastHit hit, maxDistance, layerMask);

@@ -28,6 +28,7 @@ namespace UnityEngine
         public int childCount => _children.Count;
 
         public Transform GetChild(int index) => _children[index];
+        public bool IsChildOf(Transform p) => this == p || _parent != null && _parent.IsChildOf(p);
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
         // Each part of the path names a child of the one before.

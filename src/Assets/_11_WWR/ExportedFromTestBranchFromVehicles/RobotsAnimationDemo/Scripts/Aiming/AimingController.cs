@@ -42,7 +42,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 
             RaycastHit hit;
             Vector3 aimPoint = Target.transform.TransformPoint(HitInTargetPosition);
-            return !Physics.Linecast(shotPoint.position, aimPoint, out hit) || hit.transform.IsChildOf(Target.transform);
+            return !Physics.Linecast(shotPoint.position, aimPoint, out hit) || hit.collider.transform.IsChildOf(Target.transform);
         }
     }
 }
