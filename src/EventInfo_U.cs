@@ -8,6 +8,7 @@ public class EventInfo_U : EventInfo
     public EventInfo_U(params object[] values)
     {
         _values = values;
+        int1 = values.Length > 0 && values[0] is int first ? first : 0;
     }
 
     public object this[int index]

@@ -3,30 +3,24 @@ using Battle.VehicleControllers;
 using ShaderAnimation;
 using UnityEngine;
 
-/// <summary>
-/// The robot as its prefab is built (body mesh, spine, camera points, shot points, hands, animator,
-/// visual controller, shader effect) and the battle it spawns into, as the host sets them up.
-/// </summary>
+// The robot's prefab as the editor builds it, and the battle it spawns into.
 public static class RobotFixture
 {
     public const int TerrainLayer = 8;
-    public const int VehiclesLayer = 9;
 
     public static readonly AudioClip Sound = AudioClip.Create("Sound", 22050, 1, 44100, false);
 
-    /// <summary>A fresh battle, offline: no vehicles yet, a battle camera, the project's layers.</summary>
     public static BattleCamera NewBattle()
     {
         BattleController.allVehicles.Clear();
         BattleController.MyVehicle = null;
         PhotonNetwork.connected = false;
-        PhotonNetwork.player.CustomProperties.Clear();
         ClipMaker.ClipMakerData.TempData.ActiveClipMode = false;
         LayerMask.NameLayerByHost(TerrainLayer, "Terrain");
         return new GameObject("BattleCamera").AddComponent<BattleCamera>();
     }
 
-    /// <summary>Makes the robot from its prefab as the network does; the owner defaults to this client.</summary>
+    // As the network makes it; the owner defaults to this client.
     public static T Spawn<T>(int playerId, PhotonPlayer owner = null) where T : RobotController
     {
         var robot = Object.Instantiate(Prefab<T>(playerId)).GetComponent<T>();
@@ -42,19 +36,18 @@ public static class RobotFixture
     public static GameObject Prefab<T>(int playerId) where T : RobotController
     {
         var root = EngineHost.CreatePrefab("Robot");
-        root.layer = VehiclesLayer;
         root.AddComponent<Rigidbody>();
         root.AddComponent<BoxCollider>().size = new Vector3(2, 4, 2);
 
-        var body = Child(root, "Body", Vector3.zero);
+        var body = Child(root, "Body");
         var mesh = body.AddComponent<MeshFilter>();
         mesh.sharedMesh = new Mesh { bounds = new Bounds(new Vector3(0, 2, 0), new Vector3(2, 4, 3)) };
         var renderer = body.AddComponent<MeshRenderer>();
         renderer.sharedMaterial = new Material(Shader.Find("Standard"));
-        Child(Child(Child(Child(body, "Pelvis", Vector3.up), "SpineUP", Vector3.up), "SpineAnim", Vector3.zero), "FX_Point_Head", Vector3.up);
-        Child(Child(body, "Turret", new Vector3(0, 3, 0)), "CannonEnd", Vector3.forward);
+        Child(Child(Child(Child(body, "Pelvis"), "SpineUP"), "SpineAnim"), "FX_Point_Head");
+        Child(Child(body, "Turret"), "CannonEnd", new Vector3(0, 3, 1));
 
-        var visual = Child(root, "Visual", Vector3.zero);
+        var visual = Child(root, "Visual");
         visual.AddComponent<SphereCollider>().radius = 2;
         var animator = visual.AddComponent<StandartRobotAnimator>();
         Inspector.Set(animator, "MainAnimator", visual.AddComponent<Animator>());
@@ -64,8 +57,8 @@ public static class RobotFixture
             "_weaponInRightHandShotPoint", Child(spine, "RightHand", new Vector3(1.5f, 0.5f, 1)).transform,
             "_weaponInLeftHandShotPoint", Child(spine, "LeftHand", new Vector3(-1.5f, 0.5f, 1)).transform);
 
-        var logic = Child(root, "Logic", Vector3.zero).AddComponent<BaseMonoLogicHierarchy>();
-        var cameraRoot = Child(logic.gameObject, "CameraRoot", new Vector3(0, 3, 0));
+        var logic = Child(root, "Logic").AddComponent<BaseMonoLogicHierarchy>();
+        var cameraRoot = Child(logic.gameObject, "CameraRoot");
 
         var effect = body.AddComponent<ShaderAnimationStandart>();
         effect._materialWithAnimatedShader = new Material(Shader.Find("FX/Spawn"));
@@ -75,23 +68,20 @@ public static class RobotFixture
         effect._otherShaderAnimationCallSettingses = new OtherShaderAnimationCallSettings[0];
 
         var speeds = ScriptableObject.CreateInstance<RobotsSpeedTable>();
-        Inspector.Set(speeds, "_speeds", new[] { new RobotSpeedContainer { RobotId = 7, AnimationMetersPerSecond = 5 } });
+        Inspector.Set(speeds, "_speeds", new[] { new RobotSpeedContainer { AnimationMetersPerSecond = 5 } });
 
         var robot = root.AddComponent<T>();
         robot.data = new VehicleData { playerId = playerId, teamId = playerId };
-        Set(robot, "id", 7, "maxArmor", 100, "bodyMeshFilter", mesh, "hitMask", (LayerMask)(1 << TerrainLayer),
-            "othersLayerMask", (LayerMask)(1 << VehiclesLayer), "lookPoint", Child(root, "LookPoint", new Vector3(0, 3, 1)).transform,
-            "forCam", Child(root, "ForCam", new Vector3(0, 4, -6)).transform, "shotPrefab", Effect("Shot"), "hitPrefab", Effect("Hit"),
+        Set(robot, "bodyMeshFilter", mesh, "hitMask", (LayerMask)(1 << TerrainLayer), "shotPrefab", Effect("Shot"), "hitPrefab", Effect("Hit"),
             "explosionPrefab", Effect("Explosion"), "shotSound", Sound, "blowSound", Sound, "PreDeathSound", Sound,
-            "collisionSounds", new[] { Sound }, "_shaderEffectPlayers", new ShaderAnimationBase[] { effect },
-            "pointInHierarchyForCamera", Child(cameraRoot, "CameraPoint", new Vector3(0, 1, -6)).transform,
+            "_shaderEffectPlayers", new ShaderAnimationBase[] { effect },
+            "pointInHierarchyForCamera", Child(cameraRoot, "CameraPoint").transform,
             "pointInHierarchyCameraRootForRotation", cameraRoot.transform, "LogicHierarchy", logic,
             "RobotVisualController", visualController, "RobotsSpeeds", speeds, "RobotSpine", spine.transform,
-            "RobotShotPoint", Child(spine, "ShotPoint", new Vector3(0, 1, 1)).transform);
+            "RobotShotPoint", Child(spine, "ShotPoint").transform);
         return root;
     }
 
-    /// <summary>A particle effect prefab that plays once.</summary>
     public static GameObject Effect(string name)
     {
         var prefab = EngineHost.CreatePrefab(name);
@@ -101,7 +91,7 @@ public static class RobotFixture
         return prefab;
     }
 
-    private static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    private static GameObject Child(GameObject parent, string name, Vector3 localPosition = default)
     {
         var child = EngineHost.CreatePrefab(name);
         child.transform.SetParent(parent.transform, false);
