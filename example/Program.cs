@@ -18,5 +18,6 @@ public static class Program
         }
 
         AnalyticsScene.Run();
+        RobotScene.Run();
     }
 }
