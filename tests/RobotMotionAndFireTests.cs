@@ -25,7 +25,7 @@ public class RobotMotionAndFireTests : SceneTest
         var robot = RobotFixture.Spawn(1);
         var bot = RobotFixture.Spawn<RobotBotController>(2);
         robot.XAxisControl = 1;
-        bot.NeedMoveDirection = Vector3.left;
+        bot.NeedMoveDirection = -Vector3.right;
         EngineHost.RunSeconds(1);
 
         // 10 m/s over the walk animation's 5 m/s, within the borders; the body turned at 180 degrees a second.
@@ -33,7 +33,7 @@ public class RobotMotionAndFireTests : SceneTest
         Assert.Equal(2f, AnimatorOf(robot).GetFloat("WalkSpeed"));
         Assert.True(BodyOf(robot).forward == Vector3.right, BodyOf(robot).forward.ToString());
         Assert.Equal(1, AnimatorOf(bot).GetInteger("Walk"));
-        Assert.True(BodyOf(bot).forward == Vector3.left, BodyOf(bot).forward.ToString());
+        Assert.True(BodyOf(bot).forward == -Vector3.right, BodyOf(bot).forward.ToString());
 
         robot.LegMoveSystemIsOn = false;
         EngineHost.Frame();
