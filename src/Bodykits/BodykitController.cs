@@ -7,5 +7,12 @@ namespace Bodykits
     /// </summary>
     public class BodykitController : MonoBehaviour
     {
+        [SerializeField] private BlocksKitContainer _blocksKitContainer = new BlocksKitContainer();
+
+        /// <summary>The energy blocks each decal puts on the vehicle.</summary>
+        public BlocksKitContainer BlocksKitContainer
+        {
+            get { return _blocksKitContainer; }
+        }
     }
 }
