@@ -1,4 +1,5 @@
 using System;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.WWR_move;
 using Battle.VehicleControllers;
 using UnityEngine;
@@ -34,6 +35,7 @@ public static class RobotScene
 
         Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(robot.data.playerId, 40, 2, 0, 1, Vector3.up));
         Console.WriteLine("Robot: hit, armour {0}", robot.Armor);
+        RobotEffectsScene.Run(robot);
     }
 
     private static GameObject MakeRobot()
@@ -67,6 +69,7 @@ public static class RobotScene
         Inspector.Set(controller, "RobotSpine", spine);
         Inspector.Set(controller, "pointInHierarchyCameraRootForRotation", cameraRoot);
         Inspector.Set(controller, "pointInHierarchyForCamera", Part("Camera point", cameraRoot.gameObject).transform);
+        RobotEffectsScene.AddParts(robot);
         return robot;
     }
 
