@@ -44,11 +44,11 @@ public class RobotEffectsTests : SceneTest
         return child;
     }
 
-    private static T Set<T>(T target, params object[] namesAndValues)
+    private static T Set<T>(T target, params object[] pairs)
     {
-        for (int i = 0; i < namesAndValues.Length; i += 2)
+        for (int i = 0; i < pairs.Length; i += 2)
         {
-            Inspector.Set(target, (string)namesAndValues[i], namesAndValues[i + 1]);
+            Inspector.Set(target, (string)pairs[i], pairs[i + 1]);
         }
         return target;
     }
@@ -79,7 +79,7 @@ public class RobotEffectsTests : SceneTest
         Assert.True(cameraRoot.position + cameraRoot.forward * 0.5f == camera.transform.position);
     }
 
-    // Two steps of the right leg and an after-step of the left one: the sounds at the right leg.
+    // Two right steps and a left after-step: the sounds at the right leg.
     private static int Steps(out Transform legs)
     {
         var robot = Spawn(prefab =>

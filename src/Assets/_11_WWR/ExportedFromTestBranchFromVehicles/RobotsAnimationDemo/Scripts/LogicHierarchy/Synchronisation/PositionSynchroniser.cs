@@ -16,10 +16,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 
         public void Synchronise()
         {
-            if (_target)
-            {
-                transform.position = _target.position;
-            }
+            transform.position = _target.position;
         }
     }
 }
