@@ -38,7 +38,7 @@ public class FX_Shield_Animator : MonoBehaviour
 		if ( _time1 > (TimeEnd-TimeAnimation) && _time1 <= TimeEnd)
 		{
 			float agt = 1- ((_time1 - (TimeEnd-TimeAnimation)) / TimeAnimation);
-			mat.SetFloat("_Slice", _timeAnimationCurve);
+			mat.SetFloat("_Slice", SliceAnimationCurve.Evaluate(agt));
 		}
 
 		// While Reload stays ticked the timer is held at zero, so the appear animation restarts

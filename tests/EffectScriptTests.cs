@@ -60,16 +60,18 @@ public class EffectScriptTests : SceneTest
     }
 
     [Fact]
-    public void ShieldSliceFollowsCurveAndRestarts()
+    public void ShieldSliceAppearsAndDisappearsAlongCurveAndRestarts()
     {
         var shield = Fx.OnRenderer<FX_Shield_Animator>(out var mat);
         shield.TimeAnimation = 1;
-        shield.TimeEnd = 5;
+        shield.TimeEnd = 2.5f;
         shield.SliceAnimationCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 
         RunFrames(25);
         Assert.Equal(0.5, mat.GetFloat("_Slice"), 2);
-        RunFrames(151);
+        RunFrames(75);
+        Assert.Equal(0.5, mat.GetFloat("_Slice"), 2);
+        RunFrames(76);
         Assert.Equal(0.5, mat.GetFloat("_Slice"), 1);
     }
 
