@@ -71,7 +71,7 @@ public class RobotCoreTests : SceneTest
 
         shooter.Shoot(2, Vector3.up, 30);
         Near(new Vector3(0, 1, 10), Effect("Hit").transform.position);
-        Assert.Single(Sounds(new Vector3(0, 1, 10)));
+        Assert.Equal(new[] { 1f, 1.2f }, Sounds(new Vector3(0, 1, 10)).Select(s => s.volume).OrderBy(v => v));
         Assert.Equal(70, victim.Armor);
         Assert.Equal(70, PhotonNetwork.player.CustomProperties["hl"]);
     }

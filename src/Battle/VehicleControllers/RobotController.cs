@@ -451,7 +451,7 @@ namespace Battle.VehicleControllers
 
             //Событие о том, что мы попали.
             //Дальше уже ArmoredTankController в зависимости от того, кто сейчас в данном клиенте занимается рассчетом урона, обработает его или нет и передаст другим игрокам
-            Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(victimId, damage, data.playerId, (int)this.DefaultShellType, 1, target), Dispatcher.EventTargetType.Local);
+            Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(victimId, damage, data.playerId, (int)this.DefaultShellType, 1, position), Dispatcher.EventTargetType.Local);
 
             if (victim_.IsMine)
             {
