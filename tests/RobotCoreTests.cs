@@ -121,7 +121,7 @@ public class RobotCoreTests : SceneTest
     public void Respawn()
     {
         var robot = Spawn(1);
-        robot.TurretAxisControl = 0.5f;
+        robot.TurretAxisControl = robot.XAxisControl = 0.5f;
         EngineHost.Frame();
         Hit(1, 100);
         AnimatorOf(robot).Play("Death");
@@ -129,6 +129,7 @@ public class RobotCoreTests : SceneTest
         robot.Respawn(new Vector3(5, 0, 5), Quaternion.Euler(0, 90, 0), true);
         Near(new Vector3(5, 0, 5), robot.transform.position);
         Near(Vector3.right, robot.transform.Find("Logic/CameraRoot").forward);
+        Near(Vector3.right, robot.transform.Find("Visual").forward);
         Assert.True(robot.IsAvailable && robot.GetComponent<Rigidbody>().useGravity && robot.GetComponent<Collider>().enabled);
         Assert.Equal(100, robot.Armor);
         Assert.Equal("IDLE", AnimatorOf(robot).PlayedState);

@@ -108,6 +108,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 
         public void ResetAllToDefault()
         {
+            transform.Rotate(Vector3.up, -_bodyRotation, Space.World);
             _spineRotation = 0;
             _bodyRotation = 0;
             _spine.localRotation = _spineDefaultRotation;
