@@ -22,7 +22,6 @@ public abstract class VehicleController : Photon.MonoBehaviour
         public Quaternion rot;
         public Vector3 vel;
         public Quaternion tRotQ;
-        public float time;
     }
 
     public int id;
@@ -257,8 +256,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
             pos = transform.position,
             rot = transform.rotation,
             vel = rb.velocity,
-            tRotQ = Turret.localRotation,
-            time = Time.time
+            tRotQ = Turret.localRotation
         };
     }
 

@@ -45,8 +45,6 @@ namespace DevToDev
 
         public static string ApplicationVersion { get; set; }
 
-        public static string AppKey { get; private set; }
-
         public static void SetActiveLog(bool isActive)
         {
             _log = isActive;
@@ -54,7 +52,6 @@ namespace DevToDev
 
         public static void Initialize(string appKey, string secretKey)
         {
-            AppKey = appKey;
             Log("Initialize " + appKey + " user " + UserId + " version " + ApplicationVersion);
         }
 

@@ -1,4 +1,3 @@
-using Battle.VehicleControllers;
 using UnityEngine;
 
 namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Aiming
