@@ -96,11 +96,22 @@ public class RobotCoreTests : SceneTest
     }
 
     [Fact]
-    public void ShellHit()
+    public void ShellHitAndCollisionSounds()
     {
-        Spawn(2).transform.position = new Vector3(5, 0, 0);
+        var robot = Spawn(2);
+        robot.transform.position = new Vector3(5, 0, 0);
         Hit(2, 10);
         Assert.Equal(1.2f, Sounds(new Vector3(5, 1, 0)).Single().volume);
+
+        // Knocks on the others' layer: only the one faster than 6 m/s sounds.
+        robot.collisionSounds = new[] { Sound };
+        Inspector.Set(robot, "othersLayerMask", (LayerMask)(1 << TerrainLayer));
+        var wall = new GameObject("Wall") { layer = TerrainLayer };
+        foreach (var speed in new[] { 5f, 7f })
+        {
+            robot.gameObject.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = Vector3.forward * speed, gameObject = wall });
+        }
+        Assert.Single(Sounds(robot.transform.position));
     }
 
     [Fact]
