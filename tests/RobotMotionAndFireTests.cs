@@ -35,6 +35,10 @@ public class RobotMotionAndFireTests : SceneTest
         Assert.Equal(1, AnimatorOf(bot).GetInteger("Walk"));
         Assert.True(BodyOf(bot).forward == -Vector3.right, BodyOf(bot).forward.ToString());
 
+        robot.MaxSpeed = 7.5f;
+        EngineHost.Frame();
+        Assert.Equal(1.5f, AnimatorOf(robot).GetFloat("WalkSpeed"));
+
         robot.LegMoveSystemIsOn = false;
         EngineHost.Frame();
         Assert.Equal(0, AnimatorOf(robot).GetInteger("Walk"));
@@ -50,6 +54,10 @@ public class RobotMotionAndFireTests : SceneTest
         Assert.Equal(new[] { true, true, true, false }, new[] { robot.PrimaryFire(), robot.PrimaryFire(), robot.PrimaryFire(), robot.PrimaryFire() });
         Assert.Equal(new[] { "Fire_Big_L", "Fire_Big_R", "Fire_Big_L" }, AnimatorOf(robot).FiredTriggers);
         Assert.Equal(Time.time, BattleGUI.FireButtons[robot.DefaultShellType].ReloadingStartTime);
+
+        // It cools by 0.2 a second.
+        EngineHost.RunSeconds(1.5f);
+        Assert.True(robot.PrimaryFire());
     }
 
     [Fact]
