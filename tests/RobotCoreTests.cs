@@ -71,7 +71,7 @@ public class RobotCoreTests : SceneTest
 
         shooter.Shoot(2, Vector3.up, 30);
         Near(new Vector3(0, 1, 10), Effect("Hit").transform.position);
-        Assert.Single(Sounds(new Vector3(0, 1, 10)));
+        Assert.Equal(new[] { 1f, 1.2f }, Sounds(new Vector3(0, 1, 10)).Select(s => s.volume).OrderBy(v => v));
         Assert.Equal(70, victim.Armor);
         Assert.Equal(70, PhotonNetwork.player.CustomProperties["hl"]);
     }
@@ -96,11 +96,22 @@ public class RobotCoreTests : SceneTest
     }
 
     [Fact]
-    public void ShellHit()
+    public void ShellHitAndCollisionSounds()
     {
-        Spawn(2).transform.position = new Vector3(5, 0, 0);
+        var robot = Spawn(2);
+        robot.transform.position = new Vector3(5, 0, 0);
         Hit(2, 10);
         Assert.Equal(1.2f, Sounds(new Vector3(5, 1, 0)).Single().volume);
+
+        // Knocks on the others' layer: only the one faster than 6 m/s sounds.
+        robot.collisionSounds = new[] { Sound };
+        Inspector.Set(robot, "othersLayerMask", (LayerMask)(1 << TerrainLayer));
+        var wall = new GameObject("Wall") { layer = TerrainLayer };
+        foreach (var speed in new[] { 5f, 7f })
+        {
+            robot.gameObject.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = Vector3.forward * speed, gameObject = wall });
+        }
+        Assert.Single(Sounds(robot.transform.position));
     }
 
     [Fact]
@@ -121,7 +132,7 @@ public class RobotCoreTests : SceneTest
     public void Respawn()
     {
         var robot = Spawn(1);
-        robot.TurretAxisControl = 0.5f;
+        robot.TurretAxisControl = robot.XAxisControl = 0.5f;
         EngineHost.Frame();
         Hit(1, 100);
         AnimatorOf(robot).Play("Death");
@@ -129,6 +140,7 @@ public class RobotCoreTests : SceneTest
         robot.Respawn(new Vector3(5, 0, 5), Quaternion.Euler(0, 90, 0), true);
         Near(new Vector3(5, 0, 5), robot.transform.position);
         Near(Vector3.right, robot.transform.Find("Logic/CameraRoot").forward);
+        Near(Vector3.right, robot.transform.Find("Visual").forward);
         Assert.True(robot.IsAvailable && robot.GetComponent<Rigidbody>().useGravity && robot.GetComponent<Collider>().enabled);
         Assert.Equal(100, robot.Armor);
         Assert.Equal("IDLE", AnimatorOf(robot).PlayedState);
