@@ -49,15 +49,19 @@ namespace UnityEngine
         {
             get
             {
+                // Pitch from its sine and cosine (asin loses it near +-90); past a cosine of 3e-4
+                // roll folds into yaw.
                 float m12 = 2f * (y * z - w * x);
-                float sinX = Mathf.Clamp(-m12, -1f, 1f);
-                float ax = (float)Math.Asin(sinX);
+                float m10 = 2f * (x * y + w * z);
+                float m11 = 1f - 2f * (x * x + z * z);
+                float cosX = (float)Math.Sqrt(m10 * m10 + m11 * m11);
+                float ax = (float)Math.Atan2(-m12, cosX);
                 float ay;
                 float az;
-                if (Math.Abs(sinX) < 0.99999f)
+                if (cosX > 3e-4f)
                 {
                     ay = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                    az = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
+                    az = (float)Math.Atan2(m10, m11);
                 }
                 else
                 {
