@@ -105,7 +105,7 @@ namespace UnityEngine
 
         public static bool operator ==(Quaternion a, Quaternion b)
         {
-            return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
+            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
         }
 
         public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
