@@ -101,23 +101,32 @@ namespace UnityEngine
                     return false;
                 }
             }
-            if (tMin < 0f)
+            // The grown box has square edges and corners where the sphere's sweep is round: from
+            // where it enters, step on by the gap between the sphere and the box until they touch
+            // (a cast with no direction goes nowhere).
+            for (distance = Mathf.Max(tMin, 0f); direction != Vector3.zero && distance <= tMax; )
             {
-                return false;
-            }
-            distance = tMin;
-            // The point of the box nearest the sphere's centre at the touch.
-            Vector3 local = origin + direction * tMin - c;
-            point = c;
-            foreach (Vector3 axis in axes)
-            {
-                float half = axis.magnitude;
-                if (half > 0f)
+                // The point of the box nearest the sphere's centre.
+                Vector3 local = origin + direction * distance - c;
+                point = c;
+                foreach (Vector3 axis in axes)
                 {
-                    point += axis / half * Mathf.Clamp(Vector3.Dot(local, axis / half), -half, half);
+                    float half = axis.magnitude;
+                    if (half > 0f)
+                    {
+                        point += axis / half * Mathf.Clamp(Vector3.Dot(local, axis / half), -half, half);
+                    }
                 }
+                // Touching within 1e-4, or 1e-6 of the distance far out where floats are coarser.
+                float gap = (c + local - point).magnitude - radius;
+                if (gap < Mathf.Max(1e-4f, distance * 1e-6f))
+                {
+                    // Touching where it starts is starting inside.
+                    return distance > 0f;
+                }
+                distance += gap;
             }
-            return true;
+            return false;
         }
     }
 
