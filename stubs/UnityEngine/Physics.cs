@@ -56,23 +56,17 @@ namespace UnityEngine
         // Where a sphere of the given radius moving along the unit direction first touches this
         // collider, as a distance along the direction; false when it misses or starts inside.
         internal abstract bool Cast(Vector3 origin, Vector3 direction, float radius, out float distance, out Vector3 point);
-
-        protected Vector3 WorldAxis(Vector3 center, Vector3 localAxis)
-        {
-            return transform.TransformPoint(center + localAxis) - transform.TransformPoint(center);
-        }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         internal override bool Cast(Vector3 origin, Vector3 direction, float radius, out float distance, out Vector3 point)
         {
-            // Slab test against the box grown by the radius, in its own (rotated, scaled) axes.
-            Vector3 c = transform.TransformPoint(center);
-            Vector3[] axes = { WorldAxis(center, new Vector3(size.x / 2f, 0f, 0f)), WorldAxis(center, new Vector3(0f, size.y / 2f, 0f)), WorldAxis(center, new Vector3(0f, 0f, size.z / 2f)) };
+            // Slab test against the box grown by the radius, in its own (rotated) axes.
+            Vector3 c = transform.position;
+            Vector3[] axes = { transform.rotation * new Vector3(size.x / 2f, 0f, 0f), transform.rotation * new Vector3(0f, size.y / 2f, 0f), transform.rotation * new Vector3(0f, 0f, size.z / 2f) };
             float tMin = float.MinValue;
             float tMax = float.MaxValue;
             distance = 0f;
@@ -132,15 +126,12 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
 
         internal override bool Cast(Vector3 origin, Vector3 direction, float castRadius, out float distance, out Vector3 point)
         {
-            Vector3 c = transform.TransformPoint(center);
-            float r = Mathf.Max(WorldAxis(center, new Vector3(radius, 0f, 0f)).magnitude,
-                Mathf.Max(WorldAxis(center, new Vector3(0f, radius, 0f)).magnitude, WorldAxis(center, new Vector3(0f, 0f, radius)).magnitude));
-            float grown = r + castRadius;
+            Vector3 c = transform.position;
+            float grown = radius + castRadius;
             Vector3 m = origin - c;
             float b = Vector3.Dot(m, direction);
             float e = Vector3.Dot(m, m) - grown * grown;
@@ -152,7 +143,7 @@ namespace UnityEngine
                 return false;
             }
             distance = -b - Mathf.Sqrt(disc);
-            point = c + (origin + direction * distance - c).normalized * r;
+            point = c + (origin + direction * distance - c).normalized * radius;
             return true;
         }
     }

@@ -10,7 +10,7 @@ namespace UnityEngine
         Self
     }
 
-    // Place, turn and size relative to the parent; world values go through the parents.
+    // Place and turn relative to the parent; world values go through the parents.
     public class Transform : Component, IEnumerable
     {
         private Transform _parent;
@@ -22,12 +22,10 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localScale { get; set; } = Vector3.one;
         public Transform parent => _parent;
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => _children.Count;
 
-        public Transform GetChild(int index) => _children[index];
         public bool IsChildOf(Transform p) => this == p || _parent != null && _parent.IsChildOf(p);
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
@@ -84,14 +82,13 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            point = localPosition + localRotation * Vector3.Scale(localScale, point);
+            point = localPosition + localRotation * point;
             return _parent == null ? point : _parent.TransformPoint(point);
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
-            point = Quaternion.Inverse(localRotation) * ((_parent == null ? point : _parent.InverseTransformPoint(point)) - localPosition);
-            return new Vector3(point.x / localScale.x, point.y / localScale.y, point.z / localScale.z);
+            return Quaternion.Inverse(localRotation) * ((_parent == null ? point : _parent.InverseTransformPoint(point)) - localPosition);
         }
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
