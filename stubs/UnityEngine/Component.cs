@@ -34,21 +34,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool _enabled = true;
-
-        public bool enabled
-        {
-            get => _enabled;
-            set
-            {
-                bool changed = _enabled != value;
-                _enabled = value;
-                if (changed && _awoken && gameObject._live)
-                {
-                    EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
-                }
-            }
-        }
     }
 
     // A script: the loop finds its messages by name, private or inherited.

@@ -191,13 +191,13 @@ namespace UnityEngine
             _all.Add(this);
         }
 
-        // The first enabled camera on an active object tagged MainCamera.
+        // The first camera on an active object tagged MainCamera.
         public static Camera main
         {
             get
             {
                 _all.RemoveAll(c => c == null);
-                return _all.Find(c => c.enabled && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera"));
+                return _all.Find(c => c.gameObject.activeInHierarchy && c.CompareTag("MainCamera"));
             }
         }
     }
