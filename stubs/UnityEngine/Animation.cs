@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, int> _ints = new Dictionary<string, int>();
         private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-        private readonly HashSet<string> _triggers = new HashSet<string>();
 
         public bool applyRootMotion;
 
@@ -24,16 +22,7 @@ namespace UnityEngine
         public int GetInteger(string name) { return _ints.TryGetValue(name, out int v) ? v : 0; }
         public void SetFloat(string name, float value) { _floats[name] = value; }
         public float GetFloat(string name) { return _floats.TryGetValue(name, out float v) ? v : 0f; }
-        public void SetBool(string name, bool value) { _bools[name] = value; }
-        public bool GetBool(string name) { return _bools.TryGetValue(name, out bool v) ? v : _triggers.Contains(name); }
-
-        public void SetTrigger(string name)
-        {
-            _triggers.Add(name);
-            FiredTriggers.Add(name);
-        }
-
-        public void ResetTrigger(string name) { _triggers.Remove(name); }
+        public void SetTrigger(string name) { FiredTriggers.Add(name); }
 
         public void Play(string stateName) { PlayedState = stateName; }
     }

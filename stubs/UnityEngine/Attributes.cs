@@ -15,31 +15,40 @@ namespace UnityEngine
     {
     }
 
-    public sealed class HeaderAttribute(string header) : Attribute
+    public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header = header;
+        public HeaderAttribute(string header)
+        {
+        }
     }
 
-    public sealed class SpaceAttribute(float height) : Attribute
+    public sealed class SpaceAttribute : Attribute
     {
-        public readonly float height = height;
+        public SpaceAttribute(float height)
+        {
+        }
     }
 
-    public sealed class TooltipAttribute(string tooltip) : Attribute
+    public sealed class TooltipAttribute : Attribute
     {
-        public readonly string tooltip = tooltip;
+        public TooltipAttribute(string tooltip)
+        {
+        }
     }
 
-    public sealed class RangeAttribute(float min, float max) : Attribute
+    public sealed class RangeAttribute : Attribute
     {
-        public readonly float min = min;
-        public readonly float max = max;
+        public RangeAttribute(float min, float max)
+        {
+        }
     }
 
     // An inspector menu item; the host calls the method with SendMessage.
-    public sealed class ContextMenu(string itemName) : Attribute
+    public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem = itemName;
+        public ContextMenu(string itemName)
+        {
+        }
     }
 
     public sealed class CreateAssetMenuAttribute : Attribute

@@ -17,7 +17,6 @@ namespace UnityEngine
 
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -26,11 +25,11 @@ namespace UnityEngine
             _played = 0f;
         }
 
-        // A clip that does not loop ends after its length.
+        // The clip ends after its length.
         internal override void FrameStepByEngine(float dt)
         {
             _played += dt;
-            if (isPlaying && !loop && (clip == null || _played >= clip.length))
+            if (isPlaying && (clip == null || _played >= clip.length))
             {
                 isPlaying = false;
             }

@@ -6,8 +6,7 @@ namespace UnityEngine
     public enum RigidbodyInterpolation
     {
         None,
-        Interpolate,
-        Extrapolate
+        Interpolate
     }
 
     public class Rigidbody : Component
@@ -15,14 +14,13 @@ namespace UnityEngine
         private static readonly Vector3 Gravity = new Vector3(0f, -9.81f, 0f);
 
         public Vector3 velocity;
-        public float mass = 1f;
         public bool useGravity = true;
         public RigidbodyInterpolation interpolation;
 
-        // The default mode is a force over one fixed step.
+        // The default mode is a force over one fixed step, on the default mass of 1.
         public void AddForce(Vector3 force)
         {
-            velocity += force / mass * Time.fixedDeltaTime;
+            velocity += force * Time.fixedDeltaTime;
         }
 
         internal override void FixedStepByEngine(float dt)
@@ -158,10 +156,7 @@ namespace UnityEngine
     {
         public ContactPoint[] contacts { get; set; }
         public Vector3 relativeVelocity { get; set; }
-        public Collider collider { get; set; }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : _gameObject; } set { _gameObject = value; } }
-
-        private GameObject _gameObject;
+        public GameObject gameObject { get; set; }
     }
 
     public struct RaycastHit

@@ -70,10 +70,6 @@ namespace UnityEngine
                 }
                 return new Vector3(To360(ax * Mathf.Rad2Deg), To360(ay * Mathf.Rad2Deg), To360(az * Mathf.Rad2Deg));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         // Rounded to 1e-4 degrees so that float noise does not show: Euler(0, 45, 0) reads back 45.

@@ -24,17 +24,11 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public int width;
-        public int height;
-
         public RenderTexture(int width, int height, int depth)
         {
-            this.width = width;
-            this.height = height;
         }
 
-        // Host side: what the last Graphics.Blit drew here, and a copy of its material as drawn.
-        public Texture LastBlitSource { get; internal set; }
+        // Host side: a copy of the material the last Graphics.Blit here drew with.
         public Material LastBlitMaterial { get; internal set; }
     }
 
@@ -44,7 +38,6 @@ namespace UnityEngine
         {
             if (dest != null)
             {
-                dest.LastBlitSource = source;
                 dest.LastBlitMaterial = new Material(mat);
             }
         }
@@ -85,7 +78,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { _vectors[name] = value; }
         public Color GetColor(string name) { return _vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
         public void SetVector(string name, Vector4 value) { _vectors[name] = value; }
-        public Vector4 GetVector(string name) { return _vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
         public void SetVectorArray(string name, Vector4[] values) { _vectorArrays[name] = (Vector4[])values.Clone(); }
         public Vector4[] GetVectorArray(string name) { return _vectorArrays.TryGetValue(name, out Vector4[] v) ? (Vector4[])v.Clone() : null; }
         public void SetTexture(string name, Texture value) { _textures[name] = value; }
@@ -101,9 +93,6 @@ namespace UnityEngine
         // Copies this renderer made of shared materials; they are not copied again.
         private readonly HashSet<Material> _own = new HashSet<Material>();
         private Material[] _materials = new Material[0];
-
-        // Host side: set by whoever plays the host.
-        public Bounds bounds { get; set; }
 
         public Material sharedMaterial
         {
@@ -175,9 +164,7 @@ namespace UnityEngine
     public enum DepthTextureMode
     {
         None = 0,
-        Depth = 1,
-        DepthNormals = 2,
-        MotionVectors = 4
+        Depth = 1
     }
 
     public class Camera : Behaviour

@@ -19,7 +19,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Warning = 2,
         Log = 3
     }
 
@@ -27,7 +26,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineHost.Logs.Add((LogType.Log, message?.ToString() ?? "Null"));
-        public static void LogWarning(object message) => EngineHost.Logs.Add((LogType.Warning, message?.ToString() ?? "Null"));
         public static void LogError(object message) => EngineHost.Logs.Add((LogType.Error, message?.ToString() ?? "Null"));
     }
 
