@@ -6,8 +6,7 @@ namespace UnityEngine
     public enum RigidbodyInterpolation
     {
         None,
-        Interpolate,
-        Extrapolate
+        Interpolate
     }
 
     public class Rigidbody : Component
@@ -15,14 +14,13 @@ namespace UnityEngine
         private static readonly Vector3 Gravity = new Vector3(0f, -9.81f, 0f);
 
         public Vector3 velocity;
-        public float mass = 1f;
         public bool useGravity = true;
         public RigidbodyInterpolation interpolation;
 
-        // The default mode is a force over one fixed step.
+        // The default mode is a force over one fixed step, on the default mass of 1.
         public void AddForce(Vector3 force)
         {
-            velocity += force / mass * Time.fixedDeltaTime;
+            velocity += force * Time.fixedDeltaTime;
         }
 
         internal override void FixedStepByEngine(float dt)
@@ -56,23 +54,17 @@ namespace UnityEngine
         // Where a sphere of the given radius moving along the unit direction first touches this
         // collider, as a distance along the direction; false when it misses or starts inside.
         internal abstract bool Cast(Vector3 origin, Vector3 direction, float radius, out float distance, out Vector3 point);
-
-        protected Vector3 WorldAxis(Vector3 center, Vector3 localAxis)
-        {
-            return transform.TransformPoint(center + localAxis) - transform.TransformPoint(center);
-        }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         internal override bool Cast(Vector3 origin, Vector3 direction, float radius, out float distance, out Vector3 point)
         {
-            // Slab test against the box grown by the radius, in its own (rotated, scaled) axes.
-            Vector3 c = transform.TransformPoint(center);
-            Vector3[] axes = { WorldAxis(center, new Vector3(size.x / 2f, 0f, 0f)), WorldAxis(center, new Vector3(0f, size.y / 2f, 0f)), WorldAxis(center, new Vector3(0f, 0f, size.z / 2f)) };
+            // Slab test against the box grown by the radius, in its own (rotated) axes.
+            Vector3 c = transform.position;
+            Vector3[] axes = { transform.rotation * new Vector3(size.x / 2f, 0f, 0f), transform.rotation * new Vector3(0f, size.y / 2f, 0f), transform.rotation * new Vector3(0f, 0f, size.z / 2f) };
             float tMin = float.MinValue;
             float tMax = float.MaxValue;
             distance = 0f;
@@ -101,37 +93,43 @@ namespace UnityEngine
                     return false;
                 }
             }
-            if (tMin < 0f)
+            // The grown box has square edges and corners where the sphere's sweep is round: from
+            // where it enters, step on by the gap between the sphere and the box until they touch
+            // (a cast with no direction goes nowhere).
+            for (distance = Mathf.Max(tMin, 0f); direction != Vector3.zero && distance <= tMax; )
             {
-                return false;
-            }
-            distance = tMin;
-            // The point of the box nearest the sphere's centre at the touch.
-            Vector3 local = origin + direction * tMin - c;
-            point = c;
-            foreach (Vector3 axis in axes)
-            {
-                float half = axis.magnitude;
-                if (half > 0f)
+                // The point of the box nearest the sphere's centre.
+                Vector3 local = origin + direction * distance - c;
+                point = c;
+                foreach (Vector3 axis in axes)
                 {
-                    point += axis / half * Mathf.Clamp(Vector3.Dot(local, axis / half), -half, half);
+                    float half = axis.magnitude;
+                    if (half > 0f)
+                    {
+                        point += axis / half * Mathf.Clamp(Vector3.Dot(local, axis / half), -half, half);
+                    }
                 }
+                // Touching within 1e-4, or 1e-6 of the distance far out where floats are coarser.
+                float gap = (c + local - point).magnitude - radius;
+                if (gap < Mathf.Max(1e-4f, distance * 1e-6f))
+                {
+                    // Touching where it starts is starting inside.
+                    return distance > 0f;
+                }
+                distance += gap;
             }
-            return true;
+            return false;
         }
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
 
         internal override bool Cast(Vector3 origin, Vector3 direction, float castRadius, out float distance, out Vector3 point)
         {
-            Vector3 c = transform.TransformPoint(center);
-            float r = Mathf.Max(WorldAxis(center, new Vector3(radius, 0f, 0f)).magnitude,
-                Mathf.Max(WorldAxis(center, new Vector3(0f, radius, 0f)).magnitude, WorldAxis(center, new Vector3(0f, 0f, radius)).magnitude));
-            float grown = r + castRadius;
+            Vector3 c = transform.position;
+            float grown = radius + castRadius;
             Vector3 m = origin - c;
             float b = Vector3.Dot(m, direction);
             float e = Vector3.Dot(m, m) - grown * grown;
@@ -143,7 +141,7 @@ namespace UnityEngine
                 return false;
             }
             distance = -b - Mathf.Sqrt(disc);
-            point = c + (origin + direction * distance - c).normalized * r;
+            point = c + (origin + direction * distance - c).normalized * radius;
             return true;
         }
     }
@@ -158,10 +156,7 @@ namespace UnityEngine
     {
         public ContactPoint[] contacts { get; set; }
         public Vector3 relativeVelocity { get; set; }
-        public Collider collider { get; set; }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : _gameObject; } set { _gameObject = value; } }
-
-        private GameObject _gameObject;
+        public GameObject gameObject { get; set; }
     }
 
     public struct RaycastHit
