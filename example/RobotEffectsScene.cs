@@ -1,16 +1,14 @@
 using System;
 using System.Linq;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.AnimationEvents;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.CameraMoveEffects;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController.Steps;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.LogicHierarchy.Synchronisation;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Sounds;
 using Battle.VehicleControllers;
 using Bodykits;
 using UnityEngine;
-
-namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts;
-
-using AnimationEvents;
-using CameraMoveEffects;
-using EffectsController;
-using LogicHierarchy.Synchronisation;
-using Sounds;
 
 // The robot's camera sway, footsteps and energy glow, and a weather point on it.
 public static class RobotEffectsScene
@@ -27,8 +25,8 @@ public static class RobotEffectsScene
         var dust = Part("Dust", null).AddComponent<ParticleSystem>().gameObject;
         Set(robot.AddComponent<AnimationStepEventListener>(),
             "_stepSoundLibrary", Set(ScriptableObject.CreateInstance<StepSoundLibrary>(), "_smallSteps", new[] { vehicle.blowSound }),
-            "_stepEffectsLibrary", Set(ScriptableObject.CreateInstance<EffectsController.Steps.StepVisualEffectsLibrary>(), "_specialSptepEffectsForMaps",
-                new[] { new EffectsController.Steps.StepVisualEffectsContainerForSpecialMap { Map = GameManager.MapId.Desert, SmallStep = dust, SmallAfterStep = dust } }),
+            "_stepEffectsLibrary", Set(ScriptableObject.CreateInstance<StepVisualEffectsLibrary>(), "_specialSptepEffectsForMaps",
+                new[] { new StepVisualEffectsContainerForSpecialMap { Map = GameManager.MapId.Desert, SmallStep = dust, SmallAfterStep = dust } }),
             "LegBases", new[] { Part("Left leg", robot.transform).transform, Part("Right leg", robot.transform).transform }).gameObject.SendMessage("OnValidate");
         vehicle.BodykitController = Set(robot.AddComponent<BodykitController>(), "_blocksKitContainer",
             Set(new BlocksKitContainer(), "_kits", new[] { new BlocksKit { blockInCenter = EnergyBlockType.BigBlue } }));

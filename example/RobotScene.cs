@@ -41,7 +41,8 @@ public static class RobotScene
     private static GameObject MakeRobot()
     {
         var robot = EngineHost.CreatePrefab("Robot");
-        robot.AddComponent<Rigidbody>();
+        // No ground under this scene's robot: it stands where it spawns.
+        robot.AddComponent<Rigidbody>().useGravity = false;
         robot.AddComponent<BoxCollider>();
         var body = Part("Body", robot).AddComponent<MeshFilter>();
         body.sharedMesh = new Mesh { bounds = new Bounds(Vector3.up, new Vector3(2, 2, 3)) };

@@ -1,21 +1,19 @@
 using System.Linq;
 using System.Reflection;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.AnimationEvents;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.CameraMoveEffects;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController.Steps;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.LogicHierarchy.Synchronisation;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Sounds;
 using Battle.VehicleControllers;
 using Bodykits;
 using UnityEngine;
 using Xunit;
+using static Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.CameraMoveEffects.TransformAndDirectionFunctions;
 using static Bodykits.EnergyBlockType;
 using static RobotFixture;
-
-namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts;
-
-using AnimationEvents;
-using CameraMoveEffects;
-using EffectsController;
-using EffectsController.Steps;
-using LogicHierarchy.Synchronisation;
-using Sounds;
-using static CameraMoveEffects.TransformAndDirectionFunctions;
 
 public class RobotEffectsTests : SceneTest
 {
