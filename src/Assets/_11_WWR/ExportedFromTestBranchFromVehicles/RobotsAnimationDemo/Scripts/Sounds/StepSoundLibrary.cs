@@ -50,7 +50,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
                 return null;
             }
 
-            return clips[Random.Range(0, clips.Length)];
+            return clips.GetRandomItem();
         }
     }
 }
