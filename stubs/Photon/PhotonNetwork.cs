@@ -13,6 +13,14 @@ namespace ExitGames.Client.Photon
 {
     public class Hashtable : System.Collections.Generic.Dictionary<object, object>
     {
+        /// <summary>Takes every entry of the other table, replacing those with the same key.</summary>
+        public void Merge(Hashtable other)
+        {
+            foreach (var pair in other)
+            {
+                this[pair.Key] = pair.Value;
+            }
+        }
     }
 }
 
@@ -65,10 +73,7 @@ public class PhotonPlayer
 
     public void SetCustomProperties(ExitGames.Client.Photon.Hashtable propertiesToSet)
     {
-        foreach (var pair in propertiesToSet)
-        {
-            CustomProperties[pair.Key] = pair.Value;
-        }
+        CustomProperties.Merge(propertiesToSet);
     }
 }
 
@@ -78,10 +83,7 @@ public class Room
 
     public void SetCustomProperties(ExitGames.Client.Photon.Hashtable propertiesToSet)
     {
-        foreach (var pair in propertiesToSet)
-        {
-            CustomProperties[pair.Key] = pair.Value;
-        }
+        CustomProperties.Merge(propertiesToSet);
     }
 }
 
