@@ -39,7 +39,7 @@ public static class RobotEffectsScene
     // The camera's movers and the weather, after the robot scene's walk and hit.
     public static void Run(RobotController robot)
     {
-        var (camera, root) = (BattleCamera.Instance.gameObject, robot.transform.Find("Logic/Camera root"));
+        var (camera, root) = (BattleCamera.Instance.gameObject, BattleCamera.Instance.transform.parent.parent);
         var obstacle = Set(camera.AddComponent<ObstacleMoveAlongAxis>(), "_standartPointOnAxis", root, "_forwardPointOnAxis", root.Find("Camera point"));
         Set(camera.AddComponent<CameraMoversLateUpdateCaller>(), "_obstacleMove", obstacle,
             "_shiftsBasedOnVelocity", root.GetComponentsInChildren<MonoTransformShiftBasedOnTargetTransformAndVelocity>());

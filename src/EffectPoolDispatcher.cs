@@ -11,10 +11,15 @@ public static class EffectPoolDispatcher
 
     /// <summary>
     /// Places an effect of the prefab and plays it; with setParent it follows the parent,
-    /// keeping its own world scale when worldPositionStays.
+    /// keeping its own world scale when worldPositionStays. No prefab (a bot's setup has no shot effect) shows nothing.
     /// </summary>
     public static GameObject GetFromPool(GameObject prefab, Vector3 position, Quaternion rotation, bool setParent = false, Transform parent = null, bool worldPositionStays = false)
     {
+        if (prefab == null)
+        {
+            return null;
+        }
+
         if (!_pools.TryGetValue(prefab, out var pool))
         {
             pool = new List<GameObject>();

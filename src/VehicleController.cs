@@ -31,7 +31,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
 
     [SerializeField] protected int maxArmor = 100;
     [SerializeField] protected float maxAimDistance = 300f;
-    [SerializeField] protected LayerMask hitMask;
+    [SerializeField] protected LayerMask hitMask = Physics.DefaultRaycastLayers;
     [SerializeField] protected LayerMask othersLayerMask;
     [SerializeField] protected MeshFilter bodyMeshFilter;
 
@@ -149,7 +149,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
 
     protected Mesh BodyMesh
     {
-        get { return bodyMeshFilter.sharedMesh; }
+        get { return (bodyMeshFilter ?? (bodyMeshFilter = Body.GetComponentInChildren<MeshFilter>())).sharedMesh; }
     }
 
     protected Collider[] BoundColliders
@@ -329,14 +329,28 @@ public abstract class VehicleController : Photon.MonoBehaviour
         Dispatcher.Send(EventId.TankKilled, new EventInfo_U(data.playerId, attackerId, (int)shellType), Dispatcher.EventTargetType.ToAll);
     }
 
+    /// <summary>
+    /// The copies that do not own the vehicle take the armour its owner sent, before the effects read it.
+    /// </summary>
+    private void OnTankHealthChanged(EventId eid, EventInfo ei)
+    {
+        var e = (EventInfo_II)ei;
+        if (e.int1 == data.playerId && !IsMine)
+        {
+            Armor = e.int2;
+        }
+    }
+
     protected virtual void Subscriptions()
     {
         Dispatcher.Subscribe(EventId.TankTakesDamage, OnShellHit);
+        Dispatcher.Subscribe(EventId.TankHealthChanged, OnTankHealthChanged, 4);
     }
 
     protected virtual void Unsubscriptions()
     {
         Dispatcher.Unsubscribe(EventId.TankTakesDamage, OnShellHit);
+        Dispatcher.Unsubscribe(EventId.TankHealthChanged, OnTankHealthChanged);
     }
 
     private void OnBecameVisible()

@@ -48,10 +48,11 @@ public class RobotCoreTests : SceneTest
         Assert.Equal(new[] { "TankJoinedBattle 1", "MainTankAppeared 1" }, _events);
         Assert.Same(robot, BattleController.MyVehicle);
         Assert.Same(robot, BattleController.allVehicles[1]);
-        Assert.Same(robot.transform.Find("Logic/CameraRoot/CameraPoint"), _camera.transform.parent);
+        Assert.Equal("CameraPoint", _camera.transform.parent.name);
         Assert.Equal(10f / 5f, AnimatorOf(robot).GetFloat("WalkSpeed"));
         Assert.True(AnimatorOf(robot).applyRootMotion);
-        Near(Vector3.forward, robot.transform.Find("Logic").forward);
+        Near(Vector3.forward, _camera.transform.parent.parent.parent.forward);
+        Near(robot.transform.position, _camera.transform.position);
     }
 
     [Fact]
@@ -124,6 +125,7 @@ public class RobotCoreTests : SceneTest
         Near(robot.transform.Find("Visual/Spine").position, Effect("Explosion").transform.position);
         Assert.Equal(0.8f, Sounds(robot.transform.position).Single(s => s.transform.parent == robot.transform).volume);
         Assert.DoesNotContain("TankKilled 2", _events);
+        Assert.Contains("Death", AnimatorOf(robot).FiredTriggers);
         EngineHost.RunSeconds(1.8f);
         Assert.Equal(new[] { "TankHealthChanged 2", "TankKilled 2" }, _events.Skip(2));
     }
@@ -138,12 +140,20 @@ public class RobotCoreTests : SceneTest
         AnimatorOf(robot).Play("Death");
 
         robot.Respawn(new Vector3(5, 0, 5), Quaternion.Euler(0, 90, 0), true);
+        robot.TurretAxisControl = robot.XAxisControl = 0;
         Near(new Vector3(5, 0, 5), robot.transform.position);
-        Near(Vector3.right, robot.transform.Find("Logic/CameraRoot").forward);
+        Near(Vector3.right, _camera.transform.parent.parent.forward);
         Near(Vector3.right, robot.transform.Find("Visual").forward);
         Assert.True(robot.IsAvailable && robot.GetComponent<Rigidbody>().useGravity && robot.GetComponent<Collider>().enabled);
         Assert.Equal(100, robot.Armor);
         Assert.Equal("IDLE", AnimatorOf(robot).PlayedState);
+
+        // The new facing stays: walking forward goes along it, and the camera follows to the new place.
+        robot.YAxisControl = 1;
+        EngineHost.Frame();
+        Near(Vector3.right, _camera.transform.forward);
+        Near(Vector3.right, robot.transform.Find("Visual").forward);
+        Near(robot.transform.position, _camera.transform.position);
     }
 
     [Fact]
@@ -174,11 +184,23 @@ public class RobotCoreTests : SceneTest
         Assert.Same(robot.ShotPoint, robot.GetShotPoint(new BattleItem()));
         Assert.Contains((LogType.Error, "Unknown BattleItem for shot points!"), EngineHost.Logs);
 
-        var bot = new GameObject("Bot").AddComponent<RobotBotController>();
-        robot.FillBotFields(bot);
-        Assert.Same(robot.data, bot.data);
-        Assert.Same(robot.Turret, bot.Turret);
-        Assert.True(bot.IsBot);
+        // The bot takes the place of a robot on its own object, as this client's bot: it walks by root motion and shoots.
+        PhotonNetwork.connected = true;
+        var source = Object.Instantiate(Prefab<RobotController>(2)).GetComponent<RobotController>();
+        var bot = source.gameObject.AddComponent<RobotBotController>();
+        source.FillBotFields(bot);
+        Object.Destroy(source);
+        bot.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.player)).Wait();
+        bot.NeedMoveDirection = -Vector3.right;
+        EngineHost.RunSeconds(1);
+        Assert.Same(bot, BattleController.allVehicles[2]);
+        Assert.True(bot.IsBot && AnimatorOf(bot).applyRootMotion);
+        Assert.Equal(1, AnimatorOf(bot).GetInteger("Walk"));
+        Near(-Vector3.right, bot.transform.Find("Visual").forward);
+        new GameObject("Wall").AddComponent<BoxCollider>().size = new Vector3(10, 10, 1);
+        bot.transform.position = new Vector3(0, 0, -20);
+        bot.Shoot(0, Vector3.zero, 30);
+        Assert.Equal(-0.5f, Effect("Hit").transform.position.z, 3);
     }
 
     [Fact]

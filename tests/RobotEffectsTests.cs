@@ -26,12 +26,12 @@ public class RobotEffectsTests : SceneTest
     }
 
     // The fixture's prefab with the parts build adds, spawned as the network does.
-    private static RobotController Spawn(System.Action<GameObject> build = null)
+    private static RobotController Spawn(System.Action<GameObject> build = null, PhotonPlayer owner = null)
     {
         var prefab = Prefab<RobotController>(1);
         build?.Invoke(prefab);
         var robot = Object.Instantiate(prefab).GetComponent<RobotController>();
-        robot.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.player)).Wait();
+        robot.OnPhotonInstantiate(new PhotonMessageInfo(owner ?? PhotonNetwork.player)).Wait();
         return robot;
     }
 
@@ -62,7 +62,7 @@ public class RobotEffectsTests : SceneTest
                 "_shiftDirect", Vector3.up, "_moveFrame", new Vector2(1, 2), "RotationFrame", new Vector2(10, 10), "PointForRotation", root.Find("CameraPoint"))
                 .gameObject.SendMessage("OnValidate");
         });
-        var (camera, cameraRoot) = (BattleCamera.Instance, robot.transform.Find("Logic/CameraRoot"));
+        var (camera, cameraRoot) = (BattleCamera.Instance, BattleCamera.Instance.transform.parent.parent);
         var sway = cameraRoot.Find("Sway");
         var obstacle = camera.gameObject.AddComponent<ObstacleMoveAlongAxis>();
         obstacle.SetAxisTransforms(cameraRoot, cameraRoot.Find("CameraPoint"));
@@ -151,7 +151,7 @@ public class RobotEffectsTests : SceneTest
         Assert.All(new[] { before, after }, w => Assert.True(w.isPlaying && w.transform.parent.position == robot.transform.position));
     }
 
-    private static Material Glow(EnergyBlockType center, EnergyBlockType sides, float fade, out RobotController robot)
+    private static Material Glow(EnergyBlockType center, EnergyBlockType sides, float fade, out RobotController robot, PhotonPlayer owner = null)
     {
         robot = Spawn(prefab =>
         {
@@ -162,7 +162,7 @@ public class RobotEffectsTests : SceneTest
             Child(prefab.transform, "Blocks").AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Glow")) };
             var settings = Set(ScriptableObject.CreateInstance<EnergyBlockEffectSettings>(), "ParamExtinctionForSecond", fade);
             Set(prefab.AddComponent<EnergyBlockEffctController>(), "_energyBlockEffectSettings", settings, "_vehicle", vehicle);
-        });
+        }, owner);
         robot.gameObject.SendMessage("OnValidate");
         return robot.transform.Find("Blocks").GetComponent<MeshRenderer>().materials[1];
     }
@@ -172,13 +172,15 @@ public class RobotEffectsTests : SceneTest
     [Fact]
     public void EnergyGlowOnHit()
     {
-        var glow = Glow(BigBlue, SmallBlue, 0.5f, out _);
-        Hit(5);
+        // A remote copy takes the armour its owner sent before the glow reads it.
+        var glow = Glow(BigBlue, SmallBlue, 0.5f, out var robot, new PhotonPlayer(2, false));
+        Dispatcher.Send(EventId.TankHealthChanged, new EventInfo_II(1, 60));
         EngineHost.RunSeconds(0.2f);
         float shown = glow.GetFloat("_RimMult");
         EngineHost.RunSeconds(2f);
 
-        Assert.InRange(shown, 0.1f, 0.3f);
+        Assert.Equal(60, robot.Armor);
+        Assert.InRange(shown, 0.4f, 0.5f);
         Assert.InRange(glow.GetFloat("_RimMult"), 0f, 0.001f);
         Assert.Contains(EngineHost.Logs, l => l.message.EndsWith("Body"));
     }

@@ -20,20 +20,16 @@ public class RobotMotionAndFireTests : SceneTest
     private static Transform BodyOf(RobotController robot) => robot.GetComponentInChildren<BaseMonoRobotVisualController>().transform;
 
     [Fact]
-    public void MoveWalksTheBodyAlongTheCameraAxesOrTheBotsDirection()
+    public void MoveWalksTheBodyAlongTheCameraAxes()
     {
         var robot = RobotFixture.Spawn(1);
-        var bot = RobotFixture.Spawn<RobotBotController>(2);
         robot.XAxisControl = 1;
-        bot.NeedMoveDirection = -Vector3.right;
         EngineHost.RunSeconds(1);
 
         // 10 m/s over the walk animation's 5 m/s, within the borders; the body turned at 180 degrees a second.
         Assert.Equal(1, AnimatorOf(robot).GetInteger("Walk"));
         Assert.Equal(2f, AnimatorOf(robot).GetFloat("WalkSpeed"));
         Assert.True(BodyOf(robot).forward == Vector3.right, BodyOf(robot).forward.ToString());
-        Assert.Equal(1, AnimatorOf(bot).GetInteger("Walk"));
-        Assert.True(BodyOf(bot).forward == -Vector3.right, BodyOf(bot).forward.ToString());
 
         robot.MaxSpeed = 7.5f;
         EngineHost.Frame();

@@ -915,6 +915,7 @@ namespace Battle.VehicleControllers
                 boundCollider.enabled = false;
             }
             PlayPreDeathSound();
+            RobotVisualController.Death();
         }
 
         protected override void ApplyAvailability()

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Battle.VehicleControllers;
 
 namespace Assets.Scripts.Battle.VehicleControllers
@@ -10,6 +11,15 @@ namespace Assets.Scripts.Battle.VehicleControllers
         public override bool IsBot
         {
             get { return true; }
+        }
+
+        /// <summary>
+        /// Once its owner is known, a bot that this client drives moves by root motion.
+        /// </summary>
+        public override async Task OnPhotonInstantiate(PhotonMessageInfo info)
+        {
+            await base.OnPhotonInstantiate(info);
+            UpdateAnimatorRootMotion();
         }
     }
 }

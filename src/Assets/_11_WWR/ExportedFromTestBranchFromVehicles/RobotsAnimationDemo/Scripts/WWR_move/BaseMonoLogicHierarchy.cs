@@ -3,33 +3,27 @@ using UnityEngine;
 namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.WWR_move
 {
     /// <summary>
-    /// The robot's logic part (camera roots and the like). In free rotation it keeps its world rotation
-    /// while the robot's body turns under it; a rotation set on it from outside is kept.
+    /// The robot's logic part (camera roots and the like). In free rotation it leaves the robot's hierarchy:
+    /// it still goes where the robot goes, but does not turn with it, so a rotation set on it stays.
     /// </summary>
     public class BaseMonoLogicHierarchy : MonoBehaviour
     {
-        private bool _isFreeRotation;
-        private Quaternion _lastRotation;
-        private Quaternion _lastLocalRotation;
+        private Transform _robot;
+        private Vector3 _localPosition;
 
         public void GoToFreeRotation()
         {
-            _isFreeRotation = true;
-            _lastRotation = transform.rotation;
-            _lastLocalRotation = transform.localRotation;
+            _robot = transform.parent;
+            _localPosition = transform.localPosition;
+            transform.SetParent(null, true);
         }
 
         private void LateUpdate()
         {
-            if (!_isFreeRotation)
+            if (_robot == null)
                 return;
 
-            // Unchanged local rotation: only the parent turned, so turn back to where it looked.
-            if (transform.localRotation == _lastLocalRotation)
-                transform.rotation = _lastRotation;
-
-            _lastRotation = transform.rotation;
-            _lastLocalRotation = transform.localRotation;
+            transform.position = _robot.TransformPoint(_localPosition);
         }
     }
 }

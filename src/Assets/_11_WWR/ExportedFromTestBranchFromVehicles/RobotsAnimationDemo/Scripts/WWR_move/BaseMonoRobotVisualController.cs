@@ -106,6 +106,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
             return _weaponInLeftHandShotPoint;
         }
 
+        public void Death()
+        {
+            _robotAnimator.Death();
+        }
+
         public void ResetAllToDefault()
         {
             transform.Rotate(Vector3.up, -_bodyRotation, Space.World);
