@@ -25,15 +25,8 @@ public class RobotEffectsTests : SceneTest
         BattleSettings.Instance.CoeffForBattleCameraShifts = 0.5f;
     }
 
-    // The fixture's prefab with the parts build adds, spawned as the network does.
-    private static RobotController Spawn(System.Action<GameObject> build = null, PhotonPlayer owner = null)
-    {
-        var prefab = Prefab<RobotController>(1);
-        build?.Invoke(prefab);
-        var robot = Object.Instantiate(prefab).GetComponent<RobotController>();
-        robot.OnPhotonInstantiate(new PhotonMessageInfo(owner ?? PhotonNetwork.player)).Wait();
-        return robot;
-    }
+    private static RobotController Spawn(System.Action<GameObject> build = null, PhotonPlayer owner = null) =>
+        RobotFixture.Spawn<RobotController>(1, owner, build);
 
     private static GameObject Child(Component parent, string name)
     {

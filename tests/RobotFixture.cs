@@ -20,10 +20,12 @@ public static class RobotFixture
         return new GameObject("BattleCamera").AddComponent<BattleCamera>();
     }
 
-    // As the network makes it; the owner defaults to this client.
-    public static T Spawn<T>(int playerId, PhotonPlayer owner = null) where T : RobotController
+    // As the network makes it, from the prefab with the parts build adds; the owner defaults to this client.
+    public static T Spawn<T>(int playerId, PhotonPlayer owner = null, System.Action<GameObject> build = null) where T : RobotController
     {
-        var robot = Object.Instantiate(Prefab<T>(playerId)).GetComponent<T>();
+        var prefab = Prefab<T>(playerId);
+        build?.Invoke(prefab);
+        var robot = Object.Instantiate(prefab).GetComponent<T>();
         robot.OnPhotonInstantiate(new PhotonMessageInfo(owner ?? PhotonNetwork.player)).Wait();
         return robot;
     }
