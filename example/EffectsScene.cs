@@ -42,7 +42,8 @@ public static class EffectsScene
 
         var gun = Add<ParticleSystem>("gun", new Vector3(0, 1, 20));
         var shot = gun.gameObject.AddComponent<test_WeaponFX>();
-        shot.shellEffect = Add<ParticleSystem>("shell", Vector3.zero).gameObject;
+        shot.shellEffect = EngineHost.CreatePrefab("shell");
+        shot.shellEffect.AddComponent<ParticleSystem>();
         var hit = Add<ParticleSystem>("hit", Vector3.zero);
         shot.hitEffect = hit.gameObject;
         shot.Speed = 10;
@@ -58,7 +59,8 @@ public static class EffectsScene
             Console.WriteLine($"rain: playing {rain.drops.isPlaying}, {rain.drops.emissionRate} drops (camera yaw {eye.eulerAngles.y:F0}, x {eye.position.x:F1})");
             Console.WriteLine($"scan: _Distance {EngineHost.Screen.LastBlitMaterial.GetFloat("_Distance"):F0}");
             Console.WriteLine($"shield: at {shield.transform.position}, _Slice {shield.material.GetFloat("_Slice"):F2}");
-            Console.WriteLine($"shot: shell at {shot.shellEffect.transform.position}, hit playing {hit.isPlaying} at {hit.transform.position}");
+            var shell = Array.Find(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "shell(Clone)");
+            Console.WriteLine($"shot: shell at {shell.transform.position}, hit playing {hit.isPlaying} at {hit.transform.position}");
         };
     }
 

@@ -75,7 +75,11 @@ public class EnergyBlockEffctController : MonoBehaviour
     {
         if (!_vehicle)
         {
-            _vehicle = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+            _vehicle = GetComponent<VehicleController>();
+            if (!_vehicle)
+            {
+                _vehicle = GetComponentInParent<VehicleController>();
+            }
         }
 
         // A count of 0, or any count outside 1 to 3, gives coefficient zero, so no glow appears at
@@ -197,7 +201,11 @@ public class EnergyBlockEffctController : MonoBehaviour
     {
         if (!_vehicle)
         {
-            _vehicle = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+            _vehicle = GetComponent<VehicleController>();
+            if (!_vehicle)
+            {
+                _vehicle = GetComponentInParent<VehicleController>();
+            }
         }
         
         if (_vehicle)

@@ -23,6 +23,11 @@ public class ScanTest : MonoBehaviour
         this.material = new Material(Shader.Find("Hidden/Scan"));
     }
 
+    private void OnDestroy()
+    {
+        DestroyImmediate(this.material);
+    }
+
     private void OnRenderImage(RenderTexture source, RenderTexture dest)
     {
         // Wraps the scan ring back to 1 before it leaves the 0 to 350 slider range, given the step

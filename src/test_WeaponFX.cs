@@ -23,6 +23,7 @@ public class test_WeaponFX : MonoBehaviour
     private float _counter1 = 0;
     private float _counter2 = 0;
     private GameObject _thisObject;
+    private GameObject _shell;
     private float _verticalCurve;
     private float _horizontalCurve;
     private bool _checkingLife;
@@ -34,8 +35,7 @@ public class test_WeaponFX : MonoBehaviour
     {
         _thisObject = this.gameObject;
         _initPosition = _thisObject.transform.position;
-        // The spawned copy is not kept; later moves act on the shellEffect field itself.
-        Instantiate(shellEffect, _initPosition, Quaternion.identity);
+        _shell = Instantiate(shellEffect, _initPosition, Quaternion.identity);
 
     }
     void ShellMove()
@@ -43,7 +43,7 @@ public class test_WeaponFX : MonoBehaviour
         Vector3 initPosition = new Vector3(_initPosition.x, _initPosition.y, _initPosition.z + Speed * _counter1);
         // Sets the straight forward position; ShellPath then adds the curve offset to it in the
         // same frame.
-        shellEffect.transform.position = initPosition;
+        _shell.transform.position = initPosition;
     }
     void ShellPath()
     {
@@ -62,13 +62,13 @@ public class test_WeaponFX : MonoBehaviour
         curvaYmultiplier = PathMultiplier.y * _verticalCurve;
 
         Vector3 shellPosition = new Vector3( curvaXmultiplier, curvaYmultiplier,0);
-        shellEffect.transform.position = shellEffect.transform.position + shellPosition;
+        _shell.transform.position = _shell.transform.position + shellPosition;
     }
     void HitEffect()
     {
         ParticleSystem hitPS;
         hitPS = hitEffect.GetComponent<ParticleSystem>();
-        _hitPosition = shellEffect.transform.position;
+        _hitPosition = _shell.transform.position;
         // The hit is dropped to world height zero under the shell.
         _hitPosition.y = 0;
         hitEffect.transform.position = _hitPosition;
@@ -108,7 +108,7 @@ public class test_WeaponFX : MonoBehaviour
 	IEnumerator EffectTeleport()
 	{
 		ParticleSystem shellps;
-		shellps = shellEffect.GetComponent<ParticleSystem>();
+		shellps = _shell.GetComponent<ParticleSystem>();
 		// The shell is paused for one frame while the start point moves, so it plays again from
 		// the new spot.
 		shellps.Pause ();

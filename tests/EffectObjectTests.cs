@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -77,9 +78,10 @@ public class EffectObjectTests : SceneTest
     {
         var weapon = Fx.Add<ParticleSystem>("weapon", new Vector3(0, 1, 0));
         var fx = weapon.gameObject.AddComponent<test_WeaponFX>();
-        var shell = Fx.Add<ParticleSystem>("shell");
+        var prefab = EngineHost.CreatePrefab("shell");
+        prefab.AddComponent<ParticleSystem>();
         var hit = Fx.Add<ParticleSystem>("hit");
-        fx.shellEffect = shell.gameObject;
+        fx.shellEffect = prefab;
         fx.hitEffect = hit.gameObject;
         fx.PathVertical = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         fx.PathHorizontal = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 0));
@@ -88,7 +90,10 @@ public class EffectObjectTests : SceneTest
         fx.DelayAfterDeath = 0.5f;
 
         EngineHost.RunSeconds(0.5f);
+        // The spawned shell flies; the prefab stays where it is.
+        var shell = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "shell(Clone)");
         Assert.True((shell.transform.position - new Vector3(0, 2, 3)).magnitude < 1e-3f);
+        Assert.Equal(Vector3.zero, prefab.transform.position);
 
         EngineHost.RunSeconds(0.6f);
         var landed = shell.transform.position;

@@ -67,7 +67,7 @@ public class RobotEffectsTests : SceneTest
         // Shifts 1/12.5 .. 5/12.5 recorded; the one 4 back (0.16) applied at half.
         Assert.Equal(2 * 0.08f, sway.localPosition.y, 3);
         Assert.Equal(360 - 0.8f, cameraRoot.Find("CameraPoint").localEulerAngles.x, 2);
-        Assert.True(cameraRoot.position + cameraRoot.forward * 0.5f == camera.transform.position);
+        Assert.True(cameraRoot.position == camera.transform.position);
     }
 
     // Two right steps and a left after-step: the sounds at the right leg.

@@ -48,11 +48,11 @@ public class SceneQueryTests : SceneTest
 
         wall.gameObject.tag = "IgnoreCameraCollision";
         mover.CustomLateUpdate();
-        Assert.Equal(-0.5, mover.transform.position.z, 3);
+        Assert.Equal(0, mover.transform.position.z, 3);
 
         // A wall whose edge passes 0.35 from the axis leaves the 0.3 sphere by.
         Wall(new Vector3(2.25f, 2.25f, 6), new Vector3(4, 4, 0.2f), 9);
         mover.CustomLateUpdate();
-        Assert.Equal(-0.5, mover.transform.position.z, 3);
+        Assert.Equal(0, mover.transform.position.z, 3);
     }
 }

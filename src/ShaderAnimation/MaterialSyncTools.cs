@@ -21,8 +21,7 @@ namespace ShaderAnimation
                         break;
 
                     case ShaderPropertyType.Vector:
-                        // Vector properties are read as a colour and converted to a Vector4.
-                        forChange.SetVector(propName, (Vector4)origin.GetColor(propName));
+                        forChange.SetVector(propName, origin.GetVector(propName));
                         break;
 
                     case ShaderPropertyType.Float:

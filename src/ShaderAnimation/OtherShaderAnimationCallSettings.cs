@@ -19,8 +19,7 @@ namespace ShaderAnimation
         /// access.
         /// </summary>
         public ShaderAnimationStandart ShaderAnimator =>
-            _shaderAnimator ?? (_shaderAnimator = Handler.GetComponent<ShaderAnimationStandart>()
-                                                  ?? Handler.GetComponentInChildren<ShaderAnimationStandart>());
+            _shaderAnimator ?? (_shaderAnimator = Handler.GetComponentInChildren<ShaderAnimationStandart>(true));
 
         public OtherShaderAnimationCallSettings()
         {

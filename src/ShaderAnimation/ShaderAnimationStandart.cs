@@ -267,8 +267,8 @@ namespace ShaderAnimation
 
             _oldMaterial = materials[_materialForSwapIndex];
 
-            // A new copy is made on each preview start, unlike the play path, which reuses one.
-            _activeMatForAnimate = new Material(_materialWithAnimatedShader);
+            // The copy is made once and reused on later preview starts, as on the play path.
+            _activeMatForAnimate = _activeMatForAnimate ?? new Material(_materialWithAnimatedShader);
 
             MaterialSyncTools.SyncMats(_activeMatForAnimate, _oldMaterial, _materialPropertyForSyncInfos);
             

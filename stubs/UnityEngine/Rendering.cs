@@ -78,6 +78,7 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { _vectors[name] = value; }
         public Color GetColor(string name) { return _vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
         public void SetVector(string name, Vector4 value) { _vectors[name] = value; }
+        public Vector4 GetVector(string name) { return _vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
         public void SetVectorArray(string name, Vector4[] values) { _vectorArrays[name] = (Vector4[])values.Clone(); }
         public Vector4[] GetVectorArray(string name) { return _vectorArrays.TryGetValue(name, out Vector4[] v) ? (Vector4[])v.Clone() : null; }
         public void SetTexture(string name, Texture value) { _textures[name] = value; }

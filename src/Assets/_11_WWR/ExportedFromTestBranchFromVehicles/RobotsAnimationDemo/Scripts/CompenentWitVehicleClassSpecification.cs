@@ -14,7 +14,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 		{
 			if (_class == VehicleClass.None)
 			{
-				var vehicle = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+				var vehicle = GetComponent<VehicleController>();
+				if (vehicle == null)
+				{
+					vehicle = GetComponentInParent<VehicleController>();
+				}
 				
 				if (vehicle == null)
 				{

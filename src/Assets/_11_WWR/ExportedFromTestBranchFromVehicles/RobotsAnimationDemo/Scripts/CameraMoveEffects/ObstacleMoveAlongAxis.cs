@@ -45,10 +45,9 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
             var ray = rayEnd - rayOrigin;
 
             bool isHit = Physics.SphereCast(rayOrigin, FIND_CAPSULE_RADIUS, ray.normalized, out var hit, ray.magnitude, _hitMask);
-            var resultPoint = rayEnd;
+            var resultPoint = _standartPointOnAxis.position;
 
-            // Colliders tagged IgnoreCameraCollision are skipped and the unobstructed end point is
-            // kept.
+            // Colliders tagged IgnoreCameraCollision are skipped and the standard point is kept.
             if (isHit && !hit.collider.CompareTag("IgnoreCameraCollision"))
             {
                 var raySetTo = hit.point - rayOrigin;
